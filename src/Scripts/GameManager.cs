@@ -165,7 +165,7 @@ using  UnityEngine.UI;
             Aicars[i].GetComponent<CarsProperty>().CarName = CarManager.Instance.AICarProperty[temp].CarName;
             Aicars[i].GetComponent<CarsProperty>().waypointContainer = LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].WrongWayPath;
             Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().pathtofollow = LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].LevelPath[i].GetComponent<EditorPathScript>();
-            Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().speed = CarManager.instance.AICarProperty[temp].Speed[PlayerPrefs.GetInt("Level")];
+            Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().speed = CarManager.Instance.AICarProperty[temp].Speed[PlayerPrefs.GetInt("Level")];
             Aicars[i].GetComponent<CarsProperty>().GetWaypoints();
 		}
         RankManager.RMInstance.Setup();
