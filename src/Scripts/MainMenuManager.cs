@@ -458,7 +458,7 @@ public class MainMenuManager : MonoBehaviour {
                     //Making Deduction from money
                     MoneyText.text = Money.ToString();
                     PurchasedCar[currentcar] = 1;
-                    PlayerPrefsX.SetIntArray("purhcasedCar", PurchasedCar);
+                    PlayerPrefsX.SetIntArray("purchasedCar", PurchasedCar);
                 }
                 else//Alert if not enough money
                 {
