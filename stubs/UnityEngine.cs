@@ -50,7 +50,12 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public void SetActive(bool value) { activeSelf = value; if (value) Application.Wake(); }
+        public void SetActive(bool value)
+        {
+            bool waking = value && !activeSelf;
+            activeSelf = value;
+            if (waking) Application.Wake();
+        }
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
         public T AddComponent<T>() where T : Component, new()
         {

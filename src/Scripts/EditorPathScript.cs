@@ -8,7 +8,7 @@ public class EditorPathScript : MonoBehaviour {
 	/*
      * paths: the waypoints of the path in order
      */
-	public List<Transform> paths = new List<Transform>();
+	public List<Transform> paths;
 
 	private void Awake()
 	{
