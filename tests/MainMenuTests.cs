@@ -80,6 +80,7 @@ public class MainMenuTests : Play
         Program.Boot();
         Do("MainMenuButton 3", "CarsMenu 1");
         Assert.False(Menu.CarLockImage.activeSelf);
+        Assert.Equal("500", Menu.MoneyText.text);
     }
 
     [Fact]

@@ -459,6 +459,7 @@ public class MainMenuManager : MonoBehaviour {
                     MoneyText.text = Money.ToString();
                     PurchasedCar[currentcar] = 1;
                     PlayerPrefsX.SetIntArray("purchasedCar", PurchasedCar);
+                    PlayerPrefs.SetInt("Money", Money);
                 }
                 else//Alert if not enough money
                 {
