@@ -236,7 +236,7 @@ namespace UnityEngine
         internal static void Wake()
         {
             if (building) return;
-            foreach (var c in objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToArray()).Where(c => !c.awoken))
+            foreach (var c in Active().Where(c => !c.awoken))
             {
                 c.awoken = true;
                 Call(c, "Awake");
@@ -250,8 +250,9 @@ namespace UnityEngine
                 routines.Add((routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0), Time.frameCount));
         }
 
-        private static IEnumerable<Component> Live() =>
-            objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToArray()).Where(c => !(c is Behaviour b) || b.enabled);
+        // The components of the objects active in hierarchy, in creation order; Live is those enabled.
+        private static IEnumerable<Component> Active() => objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToArray());
+        private static IEnumerable<Component> Live() => Active().Where(c => !(c is Behaviour b) || b.enabled);
 
         private static void Send(string message) { foreach (var c in Live().Where(c => c.started)) Call(c, message); }
 
