@@ -30,6 +30,15 @@ public class RaceTests : Play
     }
 
     [Fact]
+    public void WithFewerAICarsThanPlacesEachIsDrawnOnceThenTheyRepeat()
+    {
+        Application.scenes[1] += () => { var cars = GameObject.Find("CarManager").GetComponent<CarManager>(); cars.AICarProperty = cars.AICarProperty.Take(3).ToArray(); };
+        Do("LevelButton 0");
+        Assert.Equal(4, Game.Aicars.Count(c => c));
+        Assert.Equal(new[] { "Bolt", "Viper" }, Game.Aicars.Take(2).Select(c => c.name).OrderBy(n => n));
+    }
+
+    [Fact]
     public void ADesktopGetsTheKeyboardAndNoTouchButtons()
     {
         SystemInfo.deviceType = DeviceType.Desktop;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using  UnityEngine.UI;
 
@@ -185,7 +186,7 @@ using  UnityEngine.UI;
                 break;
             }
         }
-        if (present)
+        if (present && Enumerable.Range(1, CarManager.Instance.AICarProperty.Length).Any(n => Array.IndexOf(instancess, n, 0, i) < 0))
         {
             StartCoroutine(random(i));
         }
