@@ -169,6 +169,7 @@ namespace UnityEngine
 
     public static class Debug { public static void ClearDeveloperConsole() { } }
     public static class Screen { public static int sleepTimeout; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
     public static class SystemInfo { public static DeviceType deviceType = DeviceType.Desktop; }
 

@@ -72,7 +72,7 @@ using  UnityEngine.UI;
 
         #region TouchPad Hadling
 		
-        Screen.sleepTimeout = (-1);
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
             if (SystemInfo.deviceType == DeviceType.Handheld)
             {

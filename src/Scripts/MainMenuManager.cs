@@ -58,7 +58,7 @@ public class MainMenuManager : MonoBehaviour {
 			
 			#region In Unity Editor On Screen Sleeptimeout is always set to NeverSleep
 			
-			Screen.sleepTimeout = (-1);
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			#endregion
 	}
 	
