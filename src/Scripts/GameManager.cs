@@ -38,7 +38,7 @@ using  UnityEngine.UI;
     [Header("====Int====")]
     public int IsNext;
 	public int[] instancess;
-	private int temp;
+	private int randomAICar;
     public bool present;
 	  public void StoreName(string name)
     {
@@ -155,18 +155,18 @@ using  UnityEngine.UI;
 			StartCoroutine(random(i + 1));
 
 			
-			Aicars[i] = Instantiate(CarManager.Instance.AICarProperty[temp].Car,LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].CarInstaPoint[i].transform.position,LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].CarInstaPoint[i].transform.rotation) as GameObject;
+			Aicars[i] = Instantiate(CarManager.Instance.AICarProperty[randomAICar].Car,LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].CarInstaPoint[i].transform.position,LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].CarInstaPoint[i].transform.rotation) as GameObject;
 			
 			
             Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().enabled = false;
             RankManager.RMInstance.indexnumber[i] = Aicars[i];
-            Aicars[i].gameObject.name = CarManager.Instance.AICarProperty[temp].CarName;
+            Aicars[i].gameObject.name = CarManager.Instance.AICarProperty[randomAICar].CarName;
             Aicars[i].GetComponent<CarsProperty>().AICar = true;
             Aicars[i].GetComponent<CarsProperty>().CarIndex = i;
-            Aicars[i].GetComponent<CarsProperty>().CarName = CarManager.Instance.AICarProperty[temp].CarName;
+            Aicars[i].GetComponent<CarsProperty>().CarName = CarManager.Instance.AICarProperty[randomAICar].CarName;
             Aicars[i].GetComponent<CarsProperty>().waypointContainer = LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].WrongWayPath;
             Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().pathtofollow = LevelManager.LMinstance.LevelDetail[PlayerPrefs.GetInt("Level")].LevelPath[i].GetComponent<EditorPathScript>();
-            Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().speed = CarManager.Instance.AICarProperty[temp].Speed[PlayerPrefs.GetInt("Level")];
+            Aicars[i].gameObject.GetComponent<PathFollowToScriptEditor>().speed = CarManager.Instance.AICarProperty[randomAICar].Speed[PlayerPrefs.GetInt("Level")];
             Aicars[i].GetComponent<CarsProperty>().GetWaypoints();
 		}
         RankManager.RMInstance.Setup();
@@ -177,10 +177,10 @@ using  UnityEngine.UI;
     IEnumerator random(int i)
     {
         present = false;
-        temp = UnityEngine.Random.Range(0, CarManager.Instance.AICarProperty.Length);
+        randomAICar = UnityEngine.Random.Range(0, CarManager.Instance.AICarProperty.Length);
         for (int a = 0; a < i; a++)
         {
-            if (instancess[a] == temp+ 1)
+            if (instancess[a] == randomAICar+ 1)
             {
                 present = true;
                 break;
@@ -193,7 +193,7 @@ using  UnityEngine.UI;
         else
         {
 
-            instancess[i] = CarManager.Instance.AICarProperty[temp].CarNumber;
+            instancess[i] = CarManager.Instance.AICarProperty[randomAICar].CarNumber;
             present = false;
         }
         yield return new WaitForSeconds(0);
